@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ApplicationManager : CommandMonoBehaviour {
+    void OnApplicationPause(bool paused) {
+        if (paused) {
+            GameSavingManager.SaveNow();
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using UniRx;
+using UnityEngine;
+
+public class InventoryManager : CommandMonoBehaviour {
+	public static InventoryManager Instance;
+
+	[SerializeField] private GameObject _allButtonsAnchor;
+	[SerializeField] private GameObject _buttonCancel;
+
+	public Item CurrentlySelectedItem = Item.None;
+
+	private void Awake() {
+		Instance = this;
+
+        this.Subscribe<GameEventArgs<Item>>(MetagameEvents.InventoryItemWasPressed, a => onInventoryItemWasPressed(a.Value));
+		this.Subscribe<GameEventArgs<string>>(MetagameEvents.InputButtonWasPressed, a => onInputButtonWasPressed(a.Value));
+	}
+
+	private void onInventoryItemWasPressed(Item item) {
+		_allButtonsAnchor.SetActive(false);
+		_buttonCancel.SetActive(true);
+
+		CurrentlySelectedItem = item;
+		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.item));
+		World.Instance.Player.AwaitingAction = Ability.item;
+
+		switch(item) {
+			case Item.Knife: doKnife(); break;
+			case Item.Hourglass: doHourglass(); break;
+			case Item.Bomb: doBomb(); break;
+			case Item.Teleport: doTeleport(); break;
+			case Item.Freeze: doFreeze(); break;
+			case Item.Possession: doPossession(); break;
+			default: Log.Error("Do not recognize item {0}", item); break;
+		}
+	}
+	private void onInputButtonWasPressed(string payload) {
+		if(payload == "cancel") {
+		}
+	}
+
+	private void doKnife() {
+		Actor player = World.Instance.Player;
+		int range = player.Abilities.HasAbility(Ability.upgrade_knife_further) ? 
+			Settings.ItemKnifeMaxRange + Settings.ItemKnifeRangeUpgradeIncrease :
+			Settings.ItemKnifeMaxRange;
+		TargettingOverlayHelper.SetupRangedTargets(
+			player.X, 
+			player.Y,
+			Settings.ItemKnifeMinRange, 
+			range);
+	}
+	private void doHourglass() {}
+	private void doBomb() {
+		Actor player = World.Instance.Player;
+		float range = player.Abilities.HasAbility(Ability.upgrade_bomb_further) ?
+			Settings.ItemBombMaxRange + 2.0f :
+			Settings.ItemBombMaxRange;
+		TargettingOverlayHelper.SetupBombTargets(
+			player.X, 
+			player.Y, 
+			range);
+	}
+	private void doTeleport() {
+		Actor player = World.Instance.Player;
+		TargettingOverlayHelper.SetupTeleportTargets(
+			player.X, 
+			player.Y,
+			Settings.ItemTeleportMaxRange);
+	}
+	private void doFreeze() {
+	}
+	private void doPossession() {
+	}
+}

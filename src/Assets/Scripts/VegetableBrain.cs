@@ -1,0 +1,5 @@
+public class VegetableBrain : Brain
+{
+	public VegetableBrain(Actor body) : base(body) {
+	}
+}

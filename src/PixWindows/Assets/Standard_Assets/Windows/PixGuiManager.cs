@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace PixGUI
+{
+    public class PixGuiManager : MonoBehaviour
+    {
+
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public static class EventLogger
+{
+    public static List<string> messages = new List<string>();
+}
