@@ -1,4 +1,5 @@
 using UnityEngine;
+using Aura;
 using System;
 using System.Linq;
 

@@ -41,11 +41,11 @@ public class GameEvent<TEventArgs> where TEventArgs : GameEventArgs
     /// Constructor. 
     /// </summary>
     /// <param name="name">Name of the event, used for debugging purposes</param>
-    /// <param name="silent">Marks the event as silent.</param>
-    public GameEvent(string name, bool silent = false)
+    /// <param name="persist">Marks the event as silent.</param>
+    public GameEvent(string name, bool persist = false)
     {
         this.name = name;
-        this.silent = silent;
+        this.silent = persist;
         _callbacks = new List<GameEventCallback<TEventArgs>>();
     }
 

@@ -98,7 +98,7 @@ public class Cell : CommandMonoBehaviour {
 		}
 		if (spriteName != newSpriteName) {
 			spriteName = newSpriteName;
-			spriteRenderer.sprite = SpritesheetManager.Instance.GetSprite (spriteName, spritesheetName: CellInfo.Spritesheet);
+			spriteRenderer.sprite = SpritesheetManager.Instance.GetSprite (spriteName, environment: CellInfo.Spritesheet);
 
 		}
 

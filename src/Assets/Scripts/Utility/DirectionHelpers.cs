@@ -45,7 +45,7 @@ public static class DirectionHelpers
   /// <summary>
   /// Map point to point moving in a direction
   /// </summary>
-  public static void MovePointsInDirection(ref int x, ref int y, Dpad direction, int distance)
+  public static void MovePointsInDirection(ref int x, ref int y, Dpad direction, int distance = 1)
   {
     switch (direction)
     {

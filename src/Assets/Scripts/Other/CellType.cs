@@ -1,0 +1,9 @@
+public enum CellType
+{
+	floor,
+	wall,
+	door,
+	outerSpace,
+	exit,
+	count,
+}

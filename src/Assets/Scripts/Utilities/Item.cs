@@ -1,0 +1,11 @@
+public enum Item
+{
+	Knife,
+	Bomb,
+	Teleport,
+	Hourglass,
+	Freeze,
+	Possession,
+	None,
+	Count,
+}

@@ -1,0 +1,14 @@
+public enum DamageType
+{
+  Physical,
+  Magic,
+  Fire,
+  Holy,
+  InvisiblePhysical,
+  Projectile,
+  Setup,
+  Suffocation,
+  Healing,
+  Telefrag,
+  None,
+}

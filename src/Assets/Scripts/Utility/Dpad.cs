@@ -1,0 +1,8 @@
+public enum Dpad
+{
+  North,
+  East,
+  South,
+  West,
+  Invalid,
+}
