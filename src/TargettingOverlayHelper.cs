@@ -24,8 +24,7 @@ public static class TargettingOverlayHelper {
 
     public static void SetupRangedTargets(int originX, int originY, int minRange, int maxRange)
     {
-        var world = World.Instance;
-        world.SetAllTilesToState(TileState.Inactive);
+        WorldHelpers.SetAllTilesToState(TileState.Inactive);
         var dirx = new int[] { 1, 0, 0, -1 };
         var diry = new int[] { 0, 1, -1, 0 };
         for (var j = 0; j < 4; j++)
@@ -38,7 +37,7 @@ public static class TargettingOverlayHelper {
             {
                 if (cur_dist < maxRange - (minRange - 2))
                 {
-                    world.SetTileState(x, y, TileState.Highlighted);
+                    WorldHelpers.SetTileState(x, y, TileState.Highlighted);
                 }
                 cur_dist--;
                 x += dirx[j];
@@ -46,7 +45,7 @@ public static class TargettingOverlayHelper {
             }
             if (cur_dist > 0 && Rules.TileIsValidAttackTarget(x, y))
             {
-                world.SetTileState(x, y, TileState.Highlighted);
+                WorldHelpers.SetTileState(x, y, TileState.Highlighted);
             }
         }
     }
@@ -84,7 +83,7 @@ public static class TargettingOverlayHelper {
     }
     
     public static void SetupBashTargets() {
-        var pb = World.Instance.Player;
+        var pb = ActorManager.Instance.Player;
         int q = pb.X;
         int i = pb.Y;        
         WorldHelpers.SetAllTilesToState(TileState.Inactive);

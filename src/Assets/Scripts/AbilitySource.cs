@@ -26,7 +26,7 @@ public static class AbilitySource
 		for (int i = 0; i < _relevantAbilities.Length; i++) {
 			_relevantAbilities [i].Ability = Ability.none;
 		}
-		AbilityStore store = World.Instance.Player.Abilities;
+		AbilityStore store = ActorManager.Instance.Player.Abilities;
 		var infos = store.AllInfos;
 		int fillCount = 0;
 		for (int i = 0; i < infos.Length; i++) {

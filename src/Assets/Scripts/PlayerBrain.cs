@@ -115,12 +115,12 @@ public class PlayerBrain : Brain
             return;
         }
 
-        Actor target = World.Instance.GetActor(cell.iX, cell.iY);
+        Actor target = ActorManager.Instance.GetActor(cell.iX, cell.iY);
 
         if (target != null && target.IsHostile)
         {
             MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.enemy_inspection));
-            World.Instance.Player.AwaitingAction = Ability.enemy_inspection;
+            ActorManager.Instance.Player.AwaitingAction = Ability.enemy_inspection;
             TargettingOverlayHelper.SetupRangedTargets(cell.iX, cell.iY, target.MinAttackRange, target.MaxAttackRange);
         }
     }

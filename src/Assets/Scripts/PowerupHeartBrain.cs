@@ -6,12 +6,12 @@ public class PowerupHeartBrain : Brain
 
     public override void CollectAsPowerup()
 	{
-		var player = World.Instance.Player;
+		var player = ActorManager.Instance.Player;
 		// Only increase max health up to a maximum
 		if (player.MaxHealth < Settings.GameplayHighestPossiblePlayerHealth) {
 			player.MaxHealth++;
 		}
 		player.SetHealth (player.Health + 1, DamageType.Healing);
-		World.Instance.RemoveActor (Body);
+		ActorManager.Instance.KillActor (Body);
     }
 }

@@ -10,6 +10,6 @@ public class PowerupItemBrain : Brain
     public override void CollectAsPowerup()
 	{
 		MetagameEvents.PlayerAcquiresInventory.Publish (new GameEventArgs<Item> (_item));
-		World.Instance.RemoveActor (Body);
+		ActorManager.Instance.KillActor (Body);
     }
 }

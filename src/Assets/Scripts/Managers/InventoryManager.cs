@@ -22,7 +22,7 @@ public class InventoryManager : CommandMonoBehaviour {
 
 		CurrentlySelectedItem = item;
 		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.item));
-		World.Instance.Player.AwaitingAction = Ability.item;
+		ActorManager.Instance.Player.AwaitingAction = Ability.item;
 
 		switch(item) {
 			case Item.Knife: doKnife(); break;
@@ -40,7 +40,7 @@ public class InventoryManager : CommandMonoBehaviour {
 	}
 
 	private void doKnife() {
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		int range = player.Abilities.HasAbility(Ability.upgrade_knife_further) ? 
 			Settings.ItemKnifeMaxRange + Settings.ItemKnifeRangeUpgradeIncrease :
 			Settings.ItemKnifeMaxRange;
@@ -52,7 +52,7 @@ public class InventoryManager : CommandMonoBehaviour {
 	}
 	private void doHourglass() {}
 	private void doBomb() {
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		float range = player.Abilities.HasAbility(Ability.upgrade_bomb_further) ?
 			Settings.ItemBombMaxRange + 2.0f :
 			Settings.ItemBombMaxRange;
@@ -62,7 +62,7 @@ public class InventoryManager : CommandMonoBehaviour {
 			range);
 	}
 	private void doTeleport() {
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		TargettingOverlayHelper.SetupTeleportTargets(
 			player.X, 
 			player.Y,

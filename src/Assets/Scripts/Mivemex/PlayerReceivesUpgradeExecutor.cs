@@ -2,7 +2,7 @@ public static class PlayerReceivesUpgradeExecutor
 {
     public static void PlayerDidReceiveUpgrade(Ability ability)
     {
-        Actor player = World.Instance.Player;
+        Actor player = ActorManager.Instance.Player;
 
         switch(ability)
         {

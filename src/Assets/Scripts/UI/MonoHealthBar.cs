@@ -50,7 +50,7 @@ public class MonoHealthBar : CommandMonoBehaviour
 
   void redraw()
   {
-    Actor player = World.Instance.Player;
+    Actor player = ActorManager.Instance.Player;
     SetHealth(player.MaxHealth, player.Health);    
   }
 }

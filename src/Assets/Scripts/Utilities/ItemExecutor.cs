@@ -16,7 +16,7 @@ public static class ItemExecutor
 #region public functions
 	public static void UseItem(Point target, Item item)
 	{
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		bool shouldDecrement = false;
 		switch(item)
 		{
@@ -53,8 +53,8 @@ public static class ItemExecutor
 #region private functions
 	private static bool doKnife(Point target)
 	{
-		Actor player = World.Instance.Player;
-		Actor targetActor = World.Instance.GetActor(target.iX, target.iY);
+		Actor player = ActorManager.Instance.Player;
+		Actor targetActor = ActorManager.Instance.GetActor(target.iX, target.iY);
 		if (targetActor != null)
 		{
 			MetagameEvents.AbilityHasStarted.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
@@ -68,7 +68,7 @@ public static class ItemExecutor
 
 	private static bool doHourglass()
 	{
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		MetagameEvents.AbilityHasStarted.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
 		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.none));
 		MetagameEvents.AbilityHasFinished.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
@@ -76,7 +76,7 @@ public static class ItemExecutor
 	}
 	private static bool doBomb(Point target)
 	{
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		MetagameEvents.AbilityHasStarted.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
 		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.none));
 
@@ -116,12 +116,12 @@ public static class ItemExecutor
 
 	private static bool doTeleport(Point target)
 	{
-		Actor player = World.Instance.Player;
-		Actor targetActor = World.Instance.GetActor(target.iX, target.iY);
+		Actor player = ActorManager.Instance.Player;
+		Actor targetActor = ActorManager.Instance.GetActor(target.iX, target.iY);
 		MetagameEvents.AbilityHasStarted.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
 		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.none));
 
-		World.Instance.Player.SetLocation(target.iX, target.iY, MovementType.Placement);
+		ActorManager.Instance.Player.SetLocation(target.iX, target.iY, MovementType.Placement);
 		if (targetActor != null)
 		{
 			targetActor.SetHealth(0, DamageType.Telefrag);
@@ -133,7 +133,7 @@ public static class ItemExecutor
 
 	private static bool doFreeze()
 	{
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		MetagameEvents.AbilityHasStarted.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
 		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.none));
 		MetagameEvents.AbilityHasFinished.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
@@ -143,7 +143,7 @@ public static class ItemExecutor
 
 	private static bool doPossession(Point target)
 	{
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 		MetagameEvents.AbilityHasStarted.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
 		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.none));
 		MetagameEvents.AbilityHasFinished.Publish(new GameEventArgs<Actor, Ability>(player, Ability.item));
@@ -167,7 +167,7 @@ public static class ItemExecutor
 				}
 				_bombsAreBlowingUp = false;
 
-				MetagameEvents.AbilityHasFinished.Publish(new GameEventArgs<Actor, Ability>(World.Instance.Player, Ability.item));
+				MetagameEvents.AbilityHasFinished.Publish(new GameEventArgs<Actor, Ability>(ActorManager.Instance.Player, Ability.item));
 			}
 			else 
 			{

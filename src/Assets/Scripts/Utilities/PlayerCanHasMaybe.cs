@@ -60,7 +60,7 @@ public static class PlayerCanHasMaybe
 
 	public static bool CanAttackHere(int targetX, int targetY)
 	{
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 
 		int changeX = targetX - X;
 		int changeY = targetY - Y;
@@ -115,7 +115,7 @@ public static class PlayerCanHasMaybe
 			magnitude--;
 		}
 		// the last pt is attackable
-		Actor target = World.Instance.GetActor(locX + changeX, locY + changeY);
+		Actor target = ActorManager.Instance.GetActor(locX + changeX, locY + changeY);
 		return target != null && target.IsAttackable;
 	}
 }

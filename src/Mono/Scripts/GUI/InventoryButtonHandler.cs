@@ -72,7 +72,7 @@ public class InventoryButtonHandler : CommandMonoBehaviour {
 	}
 
 	void calcButtonVisibility() {
-		Actor player = World.Instance.Player;
+		Actor player = ActorManager.Instance.Player;
 
 		_buttonKnife.SetActive(player.GetInventoryCountFor(Item.Knife) > 0);
 		_buttonHourglass.SetActive(player.GetInventoryCountFor(Item.Hourglass) > 0);
