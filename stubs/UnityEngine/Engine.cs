@@ -75,8 +75,9 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-                foreach (var c in go.components.ToArray()) DestroyNow(c);
+                foreach (var c in go.components.Skip(1).ToArray()) DestroyNow(c);
                 go.transform.SetParent(null, false);
+                go.transform.destroyed = true;
                 objects.Remove(go);
             }
             else if (obj is Component c)

@@ -40,6 +40,16 @@ public class PlayerBrain : Brain
 		base.Reset ();
 	}
 
+	public override int GetInventoryCountFor (Item item)
+	{
+		return _inventory [(int)item];
+	}
+
+	public override void SetInventoryCountFor (Item item, int count)
+	{
+		_inventory [(int)item] = count;
+	}
+
 	public override void HealthDidChange (DamageType damageType, int amount)
 	{
 		MetagameEvents.PlayerHealthOrOxygenChanged.Publish (GameEventArgs.Empty);

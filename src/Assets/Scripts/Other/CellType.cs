@@ -1,9 +1,9 @@
 public enum CellType
 {
+	outerSpace,
 	floor,
 	wall,
 	door,
-	outerSpace,
 	exit,
 	count,
 }

@@ -111,6 +111,10 @@ public static class AbilityAttemptor {
 			MetagameEvents.AbilityHasStarted.Publish(
 				new GameEventArgs<Actor, Ability>(ActorManager.Instance.Player, Ability.move));
 
+			Actor powerup = world.GetActor(xxToTry, yyToTry);
+			if (powerup != null && powerup.IsPowerup)
+				powerup.CollectAsPowerup();
+
 			PlayerBrain.Instance.Body.WalkToLocation(xxToTry, yyToTry);
 			return true;
 		}
