@@ -88,12 +88,16 @@ public class Host
         return Screen();
     }
 
-    /// <summary>Runs frames until the game waits for the player again, or the cap of game time passes.</summary>
+    /// <summary>
+    /// Runs frames until the game waits for the player again, or the cap of game time passes; then one
+    /// more, so that what the last frame made has started.
+    /// </summary>
     public void Settle()
     {
         float end = Time.time + Cap;
         do Engine.Frame();
         while (!Waiting() && Time.time < end);
+        Engine.Frame();
     }
 
     static bool Waiting()

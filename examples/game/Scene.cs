@@ -27,6 +27,7 @@ public class Scene
             ((System.Collections.IList)Get(gameEvent, "_callbacks")).Clear();
             Set(gameEvent, "numCallbacks", 0);
         }
+        typeof(ItemExecutor).GetField("_subscriber", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityEngine.Random.InitState(seed);
 
         var root = new GameObject("Scene");

@@ -75,8 +75,8 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                go.transform.parentTransform?.children.Remove(go.transform);
                 foreach (var c in go.components.Skip(1).ToArray()) DestroyNow(c);
-                go.transform.SetParent(null, false);
                 go.transform.destroyed = true;
                 objects.Remove(go);
             }

@@ -14,6 +14,13 @@ public class InventoryManager : CommandMonoBehaviour {
 
         this.Subscribe<GameEventArgs<Item>>(MetagameEvents.InventoryItemWasPressed, a => onInventoryItemWasPressed(a.Value));
 		this.Subscribe<GameEventArgs<string>>(MetagameEvents.InputButtonWasPressed, a => onInputButtonWasPressed(a.Value));
+		this.Subscribe<GameEventArgs<Ability>>(MetagameEvents.PlayerSelectAction, a => onPlayerSelectAction(a.Value));
+	}
+	private void onPlayerSelectAction(Ability action) {
+		if(action == Ability.none) {
+			_allButtonsAnchor.SetActive(true);
+			_buttonCancel.SetActive(false);
+		}
 	}
 
 	private void onInventoryItemWasPressed(Item item) {
@@ -36,6 +43,7 @@ public class InventoryManager : CommandMonoBehaviour {
 	}
 	private void onInputButtonWasPressed(string payload) {
 		if(payload == "cancel") {
+			MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.none));
 		}
 	}
 
@@ -50,7 +58,10 @@ public class InventoryManager : CommandMonoBehaviour {
 			Settings.ItemKnifeMinRange, 
 			range);
 	}
-	private void doHourglass() {}
+	private void doHourglass() {
+		Actor player = ActorManager.Instance.Player;
+		ItemExecutor.UseItem(new Point(player.X, player.Y), Item.Hourglass);
+	}
 	private void doBomb() {
 		Actor player = ActorManager.Instance.Player;
 		float range = player.Abilities.HasAbility(Ability.upgrade_bomb_further) ?
@@ -69,7 +80,11 @@ public class InventoryManager : CommandMonoBehaviour {
 			Settings.ItemTeleportMaxRange);
 	}
 	private void doFreeze() {
+		Actor player = ActorManager.Instance.Player;
+		ItemExecutor.UseItem(new Point(player.X, player.Y), Item.Freeze);
 	}
 	private void doPossession() {
+		Actor player = ActorManager.Instance.Player;
+		ItemExecutor.UseItem(new Point(player.X, player.Y), Item.Possession);
 	}
 }

@@ -17,6 +17,8 @@ public static class ItemExecutor
 	public static void UseItem(Point target, Item item)
 	{
 		Actor player = ActorManager.Instance.Player;
+		int count = player.GetInventoryCountFor(item);
+		player.SetInventoryCountFor(item, count-1);
 		bool shouldDecrement = false;
 		switch(item)
 		{
@@ -43,10 +45,9 @@ public static class ItemExecutor
 			break;
 		}
 
-		if (shouldDecrement == true)
+		if (shouldDecrement == false)
 		{
-			int count = player.GetInventoryCountFor(item);
-			player.SetInventoryCountFor(item, count-1);
+			player.SetInventoryCountFor(item, count);
 		}
 	}
 #endregion
