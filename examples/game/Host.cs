@@ -69,7 +69,9 @@ public class Host
     string Click(string command)
     {
         if (!Visible(command)) return "no visible button: " + command;
-        Scene.Buttons[command].onClick.Invoke();
+        // as Unity's event system does, an error in a click's handler is logged and the game goes on
+        try { Scene.Buttons[command].onClick.Invoke(); }
+        catch (Exception e) { Debug.LogError(e); }
         Settle();
         return Screen();
     }
