@@ -146,7 +146,7 @@ public class Scene
         var items = Child(Inventory, "Items");
         var handler = Inventory.AddComponent<InventoryButtonHandler>();
         foreach (var name in new[] { "Knife", "Hourglass", "Bomb", "Teleport", "Freeze", "Possession" })
-            typeof(InventoryButtonHandler).GetField("_button" + name).SetValue(handler, Press(items, name, name, () => handler.OnButtonWasPressed(name)).gameObject);
+            Set(handler, "_button" + name, Press(items, name, name, () => handler.OnButtonWasPressed(name)).gameObject);
         var cancel = Press(Inventory, "item cancel", "Cancel", null);
         var action = cancel.gameObject.AddComponent<MonoActionButton>();
         action.Payload = "cancel";
