@@ -65,7 +65,7 @@ public class TMX
 
     public int[,] GetRandomLayer(string groupName)
     {
-        return _layers[UnityEngine.Random.Range(0, _layers.Length)];
+        return GetRandomLayerFromGroup(groupName);
     }
 
     public string GetRandomGroup()

@@ -6,7 +6,7 @@ public static class TargettingHelper {
     public static int ShotDistance(int startX, int startY, Dpad direction, int maxDistance, out int endX, out int endY) {
         int dx = 0;
         int dy = 0;
-        int distance = 1;
+        int distance = 0;
         switch (direction) {
             case Dpad.North:
                 dy = 1;
@@ -21,8 +21,8 @@ public static class TargettingHelper {
                 dx = 1;
                 break;
         }
-        endX = startX + dx;
-        endY = startY + dy;
+        endX = startX;
+        endY = startY;
         
         for (int i = 1; i <= maxDistance; i++) {
             distance++;

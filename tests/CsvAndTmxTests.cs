@@ -75,5 +75,6 @@ public class CsvAndTmxTests : IDisposable
         Assert.Null(tmx.GetLayer("room_3"));
         Assert.Null(tmx.GetLayerGroup("hall"));
         Assert.Null(tmx.GetRandomLayerFromGroup("hall"));
+        for (int i = 0; i < 5; i++) Assert.Same(tmx.GetLayer("floor-room_1"), tmx.GetRandomLayer("floor-room"));
     }
 }

@@ -207,7 +207,9 @@ public class JobTests
     public void HoldingOnAHostileActorLightsItsAttackRange()
     {
         Start();
+        Play.Cell(x, y).Cell.spriteRenderer.sprite = null;
         host.Do("hold " + (x + 1) + " " + y);
+        Assert.NotNull(Play.Cell(x, y).Cell.spriteRenderer.sprite);
         Assert.Equal(TurnPhase.PlayerIdling, GameStateManager.Instance.Phase);
         host.Do("hold " + x + " " + (y - 3));
         Assert.Equal(TurnPhase.PlayerSelectAction, GameStateManager.Instance.Phase);

@@ -21,6 +21,12 @@ public class PixGuiTests
         foreach (var button in Stage.Buttons(window)) Stage.Click(button);
         Assert.Equal("[Repair]\nLocked\n[Vent]", Stage.Shown(window));
         Assert.Equal(new[] { "Repair", "Vent" }, accepted);
+
+        window.SetAllLines(new List<string> { "Seal" }, null);
+        Stage.Frames();
+        foreach (var button in Stage.Buttons(window)) Stage.Click(button);
+        Assert.Equal("[Seal]", Stage.Shown(window));
+        Assert.Equal("Seal", accepted[2]);
     }
 
     [Fact]

@@ -56,6 +56,18 @@ public class RulesTests
         foreach (var dx in new[] { 2, 7 }) Assert.True(Rules.TileCanBeShotThrough(px + dx, py), "east " + dx);
         foreach (var dx in new[] { 3, 5 }) Assert.False(Rules.TileCanBeShotThrough(px + dx, py), "east " + dx);
         Assert.False(Rules.TileCanBeShotThrough(-1, py));
+        int ex, ey;
+        Assert.Equal(1, TargettingHelper.ShotDistance(px, py, Dpad.North, 5, out ex, out ey));
+        Assert.Equal((px, py + 1), (ex, ey));
+    }
+
+    [Fact]
+    public void ABumpAttackDealsTheAttackersOwnDamage()
+    {
+        Setup();
+        Player.Weapon = Weapon.Hammer;
+        Assert.True(AbilityAttemptor.TryBumpAttack(ActorManager.Instance.GetActor(px + 6, py), Dpad.West, false));
+        Assert.Equal(1, ActorManager.Instance.GetActor(px + 5, py).Health);
     }
 
     [Fact]

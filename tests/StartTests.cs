@@ -31,6 +31,8 @@ public class StartTests
             Assert.Equal(CellType.floor, Play.Cell(Play.Player.X, Play.Player.Y).CellType);
             Assert.Contains(ActorManager.Instance.AllActors, a => a.Name == "crate");
             Assert.Equal(CellType.wall, Play.Cell(0, Play.Player.Y).CellType);
+            var space = Play.Find((c, cx, cy) => c.CellType == CellType.outerSpace);
+            Assert.Equal(0, Play.Cell(space.iX, space.iY).Air);
             Assert.True(host.Scene.LevelIntro.activeInHierarchy);
             Assert.Contains("Health 3 Oxygen 30", host.Screen());
         }

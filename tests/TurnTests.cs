@@ -17,8 +17,11 @@ public class TurnTests
     {
         var host = Started(6);
         int turn = GameStateManager.GameTurn;
+        var alien = ActorManager.Instance.AllActors.Find(a => a.IsHostile);
+        alien.Brain.IsDoneMisbehaving = true;
         var phases = RecordPhases();
         host.Do("up");
+        Assert.False(alien.IsDoneMoving || alien.Brain.IsDoneAttacking || alien.IsDoneMisbehaving);
         Assert.Equal(new[] {
             TurnPhase.PlayerMovement, TurnPhase.PlayerLateAction, TurnPhase.EnvironmentAction, TurnPhase.EnvironmentSinking,
             TurnPhase.MonstersAction, TurnPhase.MonstersMove, TurnPhase.MonstersLateAction, TurnPhase.Oxygen,

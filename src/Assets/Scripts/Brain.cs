@@ -137,6 +137,6 @@ public class Brain
 
 	protected virtual void clearDesiresForNextTurn ()
 	{
-        IsDoneAttacking = IsDoneMoving = IsDoneMisbehaving;
+        IsDoneAttacking = IsDoneMoving = IsDoneMisbehaving = false;
 	}
 }

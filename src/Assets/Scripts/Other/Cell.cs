@@ -96,7 +96,7 @@ public class Cell : CommandMonoBehaviour {
 		} else {
 			newSpriteName = string.Format ("{0}.png", CellInfo.sprite);
 		}
-		if (spriteName != newSpriteName) {
+		if (force || spriteName != newSpriteName) {
 			spriteName = newSpriteName;
 			spriteRenderer.sprite = SpritesheetManager.Instance.GetSprite (spriteName, environment: CellInfo.Spritesheet);
 

@@ -68,6 +68,8 @@ public static class CellInfoFactory {
 				found = true;
 			}
 		}
+		if (result.CellType == CellType.outerSpace)
+			result.Air = 0;
 		return result;
 
 	}

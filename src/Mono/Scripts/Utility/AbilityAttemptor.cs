@@ -36,8 +36,8 @@ public static class AbilityAttemptor {
 				if (victim.IsAttackable) {
 					if (!hostileOnly || victim.IsHostile || victim.IsPlayer()) {
 						attacker.DoAttack(direction);
-						victim.SetHealth(victim.Health - PlayerBrain.Instance.Body.Damage,
-							PlayerBrain.Instance.Body.DamageType);
+						victim.SetHealth(victim.Health - attacker.Damage,
+							attacker.DamageType);
 						battled = true;
 					}
 				}

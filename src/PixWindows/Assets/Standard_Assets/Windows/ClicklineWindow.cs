@@ -51,6 +51,11 @@ namespace PixGUI
                     newButtons[i] = createButton(i);
                 }
 
+                for (int i = newButtons.Length; i < Buttons.Length; i++)
+                {
+                    Destroy(Buttons[i]);
+                }
+
                 Buttons = newButtons;
             }
 
