@@ -46,7 +46,7 @@ public class WorldModel {
 	}
 
 	public Tile GetTile(int x, int y) {
-		if (y >= Height || y < 0 || x >= Width || x < 0) {
+		if (!TileExists (x, y)) {
 			return Settings.DefaultTile;
 		}
 		return this.Tiles[x,y];
