@@ -62,6 +62,15 @@ public class RulesTests
     }
 
     [Fact]
+    public void TheTileGridGivesTheDefaultTileOutsideItsBoundsOnEitherAxis()
+    {
+        var model = new WorldModel(2, 2, null, null);
+        model.SetTile(1, 1, Tile.Ground);
+        Assert.Equal(Tile.Ground, model.GetTile(1, 1));
+        foreach (var (x, y) in new[] { (-1, 0), (2, 1), (0, -1), (1, 2) }) Assert.Equal(Settings.DefaultTile, model.GetTile(x, y));
+    }
+
+    [Fact]
     public void ABumpAttackDealsTheAttackersOwnDamage()
     {
         Setup();
