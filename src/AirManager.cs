@@ -127,7 +127,7 @@ public class AirManager : CommandMonoBehaviour {
         int shift = UnityEngine.Random.Range(0, 4);
         for (int i = 0; i < 4; i++) {
             nextX = x; nextY = y;
-            var nextDir = (Dpad)(((int)i + shift) % 4);
+            var nextDir = (Dpad)((i + shift) % 4);
             if (nextDir == Dpad.Invalid) {
                 Log.Error("Invalid dir at {0}, {1}", x, y);
             }

@@ -21,7 +21,7 @@ public class Spritesheet : MonoBehaviour {
 
 	void Awake() {
 		spriteMap = new Dictionary<string, Sprite> ();
-		TextAsset layoutAsset = Instantiate (spritelayout) as TextAsset;
+		TextAsset layoutAsset = Instantiate (spritelayout);
 		JsonData layout = JsonMapper.ToObject (layoutAsset.text);
 		sprites = new Sprite[layout.Count-1]; // remove 1 to account for "filename"
 

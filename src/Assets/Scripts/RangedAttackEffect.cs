@@ -42,7 +42,7 @@ public class RangedAttackEffect : IDisposable
 		int distanceY = originY - arrivalY;
 		float distanceSquared = (distanceX * distanceX) + (distanceY * distanceY);
 		// We use a sqrt for this to make the "motion" appear more linear (close = fast, far = slow)
-		float distanceTileUnits = (float)Math.Sqrt ((double)distanceSquared);
+		float distanceTileUnits = (float)Math.Sqrt (distanceSquared);
 		float timeOfFlight = distanceTileUnits * projectileSpeed;
 		var destination = new Vector3 (arrivalX, arrivalY, 0f);
 		var tween = MoveToTween.Run (actual.gameObject, destination, timeOfFlight);

@@ -89,7 +89,7 @@ public class Questions : CommandMonoBehaviour
 
         for (int i = 0; i < buttons.Length; i++)
         {
-            QuestionButton button = (QuestionButton)Instantiate(buttonPrefab);
+            QuestionButton button = Instantiate(buttonPrefab);
             button.buttonClickedEvent += OnButtonClicked;
             button.transform.SetParent(buttonAnchor, false);
             button.gameObject.SetActive(false);

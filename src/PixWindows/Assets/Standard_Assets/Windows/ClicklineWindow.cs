@@ -76,7 +76,7 @@ namespace PixGUI
 
         private GameObject createButton(int i)
         {
-            GameObject newButton = (GameObject)Instantiate(ButtonPrefab);
+            GameObject newButton = Instantiate(ButtonPrefab);
             newButton.name = string.Format("Button {0} ({1})", i.ToString(), TextLines[i]);
             newButton.transform.SetParent(this.transform, false);
             Button button = newButton.GetComponent<Button>();
