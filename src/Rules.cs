@@ -34,8 +34,7 @@ public static class Rules {
             return true;
         }
 
-        var couldBePassable = ship.GetCell(x, y).IsPassable();
-        return couldBePassable;
+        return ship.GetCell(x, y).IsPassable();
     }
 
     public static bool TileIsTeleportable(int x, int y) {

@@ -7,8 +7,7 @@ public class WallBrain : Brain
 
 	public WallBrain(Actor body) : base(body) {
         var c = (char)(UnityEngine.Random.Range(0, Settings.GraphicsNumWallTileVariants) + 97);
-        var newImageName = String.Format("{0}-{1}", Body.SpriteImage, c);
-        Body.SpriteImage = newImageName;
+        Body.SpriteImage = String.Format("{0}-{1}", Body.SpriteImage, c);
 	}
 
 	public override void HealthDidChange (DamageType damageType, int amount)

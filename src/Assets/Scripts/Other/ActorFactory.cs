@@ -28,37 +28,36 @@ public class ActorFactory : MonoBehaviour {
         var go = Instantiate (PrefabManager.Instance.actorPrefab).gameObject; // hack
         var actor = go.GetComponent<Actor>();
 
-        var actTypeLower = actorType;
-        actor.Name = actTypeLower.ToLower ();// ex: "sample"
+        actor.Name = actorType.ToLower ();// ex: "sample"
         actor.Abilities = new AbilityStore ();
         // Get our data from the csv data store
 
 
-        actor.IsHostile = actorData.GetBool (actTypeLower, "hostile");
-        actor.IsInteractable = actorData.GetBool (actTypeLower, "interactable");
-        actor.IsPushable = actorData.GetBool (actTypeLower, "pushable");
-        actor.IsTelefraggable = actorData.GetBool (actTypeLower, "telefraggable");
-        actor.IsHeavy = actorData.GetBool (actTypeLower, "heavy");
-		actor.IsAttackable = actorData.GetBool (actTypeLower, "attackable");
-		actor.CanBeJumpedOver = actorData.GetBool (actTypeLower, "can_be_jumped_over");
-		actor.CanBeShotThrough = actorData.GetBool (actTypeLower, "can_be_shot_through");
-		actor.IsLandingKillable = actorData.GetBool (actTypeLower, "is_landing_killable");
-        actor.MaxHealth = actorData.GetInt (actTypeLower, "health");
+        actor.IsHostile = actorData.GetBool (actorType, "hostile");
+        actor.IsInteractable = actorData.GetBool (actorType, "interactable");
+        actor.IsPushable = actorData.GetBool (actorType, "pushable");
+        actor.IsTelefraggable = actorData.GetBool (actorType, "telefraggable");
+        actor.IsHeavy = actorData.GetBool (actorType, "heavy");
+		actor.IsAttackable = actorData.GetBool (actorType, "attackable");
+		actor.CanBeJumpedOver = actorData.GetBool (actorType, "can_be_jumped_over");
+		actor.CanBeShotThrough = actorData.GetBool (actorType, "can_be_shot_through");
+		actor.IsLandingKillable = actorData.GetBool (actorType, "is_landing_killable");
+        actor.MaxHealth = actorData.GetInt (actorType, "health");
 		actor.MaxOxygen = 30;
-        actor.TakesSinkingDamage = actorData.GetBool (actTypeLower, "takes_sinking_damage");
-        actor.MinAttackRange = actorData.GetInt (actTypeLower, "min_attack_range");
-        actor.MaxAttackRange = actorData.GetInt (actTypeLower, "max_attack_range");
-        actor.NumAnimationFrames = actorData.GetInt (actTypeLower, "animation_frames");
-        actor.Movement = actorData.GetInt (actTypeLower, "movement");
-		actor.AnimationDuration = actorData.GetInt (actTypeLower, "animation_attack_duration") / 1000f;
-        actor.SpriteImage = actorData.GetString (actTypeLower, "sprite");
-		actor.IsInitialDecayable = actorData.GetBool (actTypeLower, "initial_decayable");
-		actor.Immunity = actorData.GetString (actTypeLower, "immunity").ToDamageType ();
+        actor.TakesSinkingDamage = actorData.GetBool (actorType, "takes_sinking_damage");
+        actor.MinAttackRange = actorData.GetInt (actorType, "min_attack_range");
+        actor.MaxAttackRange = actorData.GetInt (actorType, "max_attack_range");
+        actor.NumAnimationFrames = actorData.GetInt (actorType, "animation_frames");
+        actor.Movement = actorData.GetInt (actorType, "movement");
+		actor.AnimationDuration = actorData.GetInt (actorType, "animation_attack_duration") / 1000f;
+        actor.SpriteImage = actorData.GetString (actorType, "sprite");
+		actor.IsInitialDecayable = actorData.GetBool (actorType, "initial_decayable");
+		actor.Immunity = actorData.GetString (actorType, "immunity").ToDamageType ();
 
         go.transform.parent = parent.transform;
         // Abilities
         // Split on |
-        var abilStrings = actorData.GetString (actTypeLower, "abilities").Split (splitDelim);
+        var abilStrings = actorData.GetString (actorType, "abilities").Split (splitDelim);
 
         for (int i = 0; i < abilStrings.Length; i++) {
             actor.Abilities.GrantAbility (AbilityStore.AbilityFromAbilityName (abilStrings [i]));
@@ -66,7 +65,7 @@ public class ActorFactory : MonoBehaviour {
 
         actor.SetLocation (x, y, MovementType.Placement);
 
-		string brainType = actorData.GetString (actTypeLower, "brain");
+		string brainType = actorData.GetString (actorType, "brain");
 		switch (brainType) {
 		case "player":
                 actor.Brain = new PlayerBrain(actor); break;

@@ -20,8 +20,7 @@ public static class CellInfoExtensionMethods {
 			// 2. If damaged space is one tile away from space, it's
 			// really janky and has a high vacuum
 			if(info.IsNextToSpace()) {
-				int vac = 3 * info.damage;
-				info.VacuumPower = info.VacuumsLeft = vac;
+				info.VacuumPower = info.VacuumsLeft = 3 * info.damage;
 			}
 
 		} else {
