@@ -39,17 +39,17 @@ public class CameraManager : CommandMonoBehaviour {
 
 	    
 		Camera c = Camera.main;
-		float currentWidth = c.orthographicSize * 2f;
-		float newWidth = currentWidth * c.aspect;
+		float currentHeight = c.orthographicSize * 2f;
+		float newWidth = currentHeight * c.aspect;
 		if (newWidth != ScreenWidth) {
 			c.orthographicSize *= ScreenWidth / newWidth;
-			currentWidth = c.orthographicSize * 2f;
+			currentHeight = c.orthographicSize * 2f;
 		}
         
-		newWidth = currentWidth * c.aspect;
+		newWidth = currentHeight * c.aspect;
 
-        upperEdge = Settings.GenerateSegmentHeight - (currentWidth / 2f) - .5f;
-        lowerEdge = (currentWidth / 2f) - .5f;
+        upperEdge = Settings.GenerateSegmentHeight - (currentHeight / 2f) - .5f;
+        lowerEdge = (currentHeight / 2f) - .5f;
         leftEdge = newWidth / 2f - .5f;
 	    rightEdge = rightEdgeBorder + Settings.GenerateSegmentWidth - newWidth / 2f - .5f;
     }

@@ -84,14 +84,14 @@ public static class TargettingOverlayHelper {
     
     public static void SetupBashTargets() {
         var pb = ActorManager.Instance.Player;
-        int q = pb.X;
-        int i = pb.Y;        
+        int x = pb.X;
+        int y = pb.Y;        
         WorldHelpers.SetAllTilesToState(TileState.Inactive);
         
-        setTileTarget(q + 1, i, Rules.TileIsKickable(q + 1, i));
-        setTileTarget(q - 1, i, Rules.TileIsKickable(q - 1, i));
-        setTileTarget(q, i + 1, Rules.TileIsKickable(q, i + 1));
-        setTileTarget(q, i - 1, Rules.TileIsKickable(q, i - 1));
+        setTileTarget(x + 1, y, Rules.TileIsKickable(x + 1, y));
+        setTileTarget(x - 1, y, Rules.TileIsKickable(x - 1, y));
+        setTileTarget(x, y + 1, Rules.TileIsKickable(x, y + 1));
+        setTileTarget(x, y - 1, Rules.TileIsKickable(x, y - 1));
     }
     public static void SetupJumpTargets() {
         var pb = ActorManager.Instance.Player;
@@ -102,23 +102,23 @@ public static class TargettingOverlayHelper {
         WorldHelpers.SetAllTilesToState(TileState.Inactive);
         
         var store = pb.Abilities;        
-        var i = store.HasAbility(Ability.upgrade_jump_through_walls);
-        setTileTarget(x + 2, y, ActorCanHasMaybe.CanJumpHere(pb, x + 2, y, i));
-        setTileTarget(x - 2, y, ActorCanHasMaybe.CanJumpHere(pb, x - 2, y, i));
-        setTileTarget(x, y + 2, ActorCanHasMaybe.CanJumpHere(pb, x, y + 2, i));
-        setTileTarget(x, y - 2, ActorCanHasMaybe.CanJumpHere(pb, x, y - 2, i));
+        var canJumpThroughWalls = store.HasAbility(Ability.upgrade_jump_through_walls);
+        setTileTarget(x + 2, y, ActorCanHasMaybe.CanJumpHere(pb, x + 2, y, canJumpThroughWalls));
+        setTileTarget(x - 2, y, ActorCanHasMaybe.CanJumpHere(pb, x - 2, y, canJumpThroughWalls));
+        setTileTarget(x, y + 2, ActorCanHasMaybe.CanJumpHere(pb, x, y + 2, canJumpThroughWalls));
+        setTileTarget(x, y - 2, ActorCanHasMaybe.CanJumpHere(pb, x, y - 2, canJumpThroughWalls));
         if (store.HasAbility(Ability.upgrade_jump_further) || store.HasAbility(Ability.upgrade_jump_epic)) {
-            setTileTarget(x + 3, y, ActorCanHasMaybe.CanJumpHere(pb, x + 3, y, i));
-            setTileTarget(x - 3, y, ActorCanHasMaybe.CanJumpHere(pb, x - 3, y, i));
-            setTileTarget(x, y + 3, ActorCanHasMaybe.CanJumpHere(pb, x, y + 3, i));
-            setTileTarget(x, y - 3, ActorCanHasMaybe.CanJumpHere(pb, x, y - 3, i));
+            setTileTarget(x + 3, y, ActorCanHasMaybe.CanJumpHere(pb, x + 3, y, canJumpThroughWalls));
+            setTileTarget(x - 3, y, ActorCanHasMaybe.CanJumpHere(pb, x - 3, y, canJumpThroughWalls));
+            setTileTarget(x, y + 3, ActorCanHasMaybe.CanJumpHere(pb, x, y + 3, canJumpThroughWalls));
+            setTileTarget(x, y - 3, ActorCanHasMaybe.CanJumpHere(pb, x, y - 3, canJumpThroughWalls));
         }
         
         if (store.HasAbility(Ability.upgrade_jump_epic)) {
-            setTileTarget(x + 4, y, ActorCanHasMaybe.CanJumpHere(pb, x + 4, y, i));
-            setTileTarget(x - 4, y, ActorCanHasMaybe.CanJumpHere(pb, x - 4, y, i));
-            setTileTarget(x, y + 4, ActorCanHasMaybe.CanJumpHere(pb, x, y + 4, i));
-            setTileTarget(x, y - 4, ActorCanHasMaybe.CanJumpHere(pb, x, y - 4, i));
+            setTileTarget(x + 4, y, ActorCanHasMaybe.CanJumpHere(pb, x + 4, y, canJumpThroughWalls));
+            setTileTarget(x - 4, y, ActorCanHasMaybe.CanJumpHere(pb, x - 4, y, canJumpThroughWalls));
+            setTileTarget(x, y + 4, ActorCanHasMaybe.CanJumpHere(pb, x, y + 4, canJumpThroughWalls));
+            setTileTarget(x, y - 4, ActorCanHasMaybe.CanJumpHere(pb, x, y - 4, canJumpThroughWalls));
         }
     }
 

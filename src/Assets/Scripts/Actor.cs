@@ -528,8 +528,8 @@ public class Actor : CommandMonoBehaviour
 		
 		if (NumAnimationFrames > 1)
 		{
-			var tickIncludingAnimatedTiles = GraphicsManager.Instance.animationTick % NumAnimationFrames;
-			spriteImageFilename = spriteImageFilename + "_" + tickIncludingAnimatedTiles;
+			var animFrame = GraphicsManager.Instance.animationTick % NumAnimationFrames;
+			spriteImageFilename = spriteImageFilename + "_" + animFrame;
 		}
 		
 		if (spriteRenderer != null)

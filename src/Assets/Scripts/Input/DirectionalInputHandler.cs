@@ -21,9 +21,9 @@ public class DirectionalInputHandler : CommandMonoBehaviour {
 			if ( !success && (AbilityAttemptor.TrySpecialInteraction (p, dir)))
 				success = true;
 
-			bool slidePushTarget;
+			bool pushIsFree;
 
-			if (!success && Settings.GameplaySlideToPush && AbilityAttemptor.TrySlidePush (dir, out slidePushTarget)) { 
+			if (!success && Settings.GameplaySlideToPush && AbilityAttemptor.TrySlidePush (dir, out pushIsFree)) { 
 				MetagameEvents.AbilityHasStarted.Publish (new GameEventArgs<Actor, Ability> (p, Ability.bash));
 				success = true;
 			}

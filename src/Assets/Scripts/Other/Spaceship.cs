@@ -96,9 +96,9 @@ public class Spaceship : CommandMonoBehaviour {
         int w = _cells.GetLength (0), h = _cells.GetLength (1);
         for (int x = 0; x < w; x++) {
             for (int y = 0; y < h; y++) {
-                var cc = _cells [x, y];
-                cc.Cell.FireIsVisible = cc.Fire;
-                cc.Cell.RefreshAirOverlay ();
+                var ci = _cells [x, y];
+                ci.Cell.FireIsVisible = ci.Fire;
+                ci.Cell.RefreshAirOverlay ();
             }
         }
     }

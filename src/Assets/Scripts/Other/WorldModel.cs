@@ -98,9 +98,9 @@ public class WorldModel {
 
 	public Actor GetActor(int x, int y) {
 		for (int i = 0; i < Actors.Count; i++) {
-			var pn = Actors [i];
-			if (pn.X == x && pn.Y == y)
-				return pn;
+			var actor = Actors [i];
+			if (actor.X == x && actor.Y == y)
+				return actor;
 		}
 		return null;
 	}

@@ -216,9 +216,9 @@ public class GameStateManager : CommandMonoBehaviour {
 
 		// If that queue is empty then AND if this is phase 2, 
 		// it progresses to phase 3
-		int numMissing = AirMovementHelpers.MovePushedActors();
+		int numActorsMoved = AirMovementHelpers.MovePushedActors();
 
-		if(numMissing == 0) {
+		if(numActorsMoved == 0) {
 			transition(TurnPhase.Fire);
 		}
 	}

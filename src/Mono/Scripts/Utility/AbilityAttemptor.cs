@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class AbilityAttemptor {
 
-	static ActorManager world {
+	static ActorManager actorManager {
 		get {
 			return ActorManager.Instance;
 		}
@@ -31,7 +31,7 @@ public static class AbilityAttemptor {
 			bool battled = false;
 
 			// bump-attack enemy
-			Actor victim = world.GetActor(xxToBattle, yyToBattle);
+			Actor victim = actorManager.GetActor(xxToBattle, yyToBattle);
 			if (victim != null) {
 				if (victim.IsAttackable) {
 					if (!hostileOnly || victim.IsHostile || victim.IsPlayer()) {
@@ -85,7 +85,7 @@ public static class AbilityAttemptor {
 		}
 
 		if (Rules.TileCanBePushed(x, y, dX, dY)) {
-			Actor target = world.GetActor(x + dX, y + dY);
+			Actor target = actorManager.GetActor(x + dX, y + dY);
 			if (target != null && target.IsPushable && !target.IsHeavy) {
 				AbilityExecutor.DoPush(PlayerBrain.Instance.Body, direction, out pushIsFree);
 				return true;
@@ -111,7 +111,7 @@ public static class AbilityAttemptor {
 			MetagameEvents.AbilityHasStarted.Publish(
 				new GameEventArgs<Actor, Ability>(ActorManager.Instance.Player, Ability.move));
 
-			Actor powerup = world.GetActor(xxToTry, yyToTry);
+			Actor powerup = actorManager.GetActor(xxToTry, yyToTry);
 			if (powerup != null && powerup.IsPowerup)
 				powerup.CollectAsPowerup();
 

@@ -14,7 +14,7 @@ public static class AbilityExecutor {
 
 		bool alertAbilityFinished = true;
 
-		Actor bashee = PlayerBrain.Instance.Body;
+		Actor basher = PlayerBrain.Instance.Body;
 
 		// If target is a pushable actor...
 		Actor target = ActorManager.Instance.GetActor(x + dx, y + dy);
@@ -50,7 +50,7 @@ public static class AbilityExecutor {
 		}
 
 		// Do the bash ourself.
-		bashee.DoAbility(Ability.bash);
+		basher.DoAbility(Ability.bash);
 
 		MetagameEvents.PlayerSelectAction.Publish(new GameEventArgs<Ability>(Ability.none));
 
