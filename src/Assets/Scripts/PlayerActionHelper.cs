@@ -18,7 +18,7 @@ public static class PlayerActionHelper
 		if (player.Oxygen > 0)
 		{
 			player.SetOxygen(player.Oxygen - 1);
-			int atmosToRelocate = 25;
+			int atmosToRelocate = Settings.PlayerVentOxygenAmount;
 			int analysis = 0;
 			int currentX = player.X;
 			int currentY = player.Y;
@@ -27,42 +27,42 @@ public static class PlayerActionHelper
 			{
 				analysis++;
 				CellInfo info = ship.GetCell(currentX, currentY);
-				if (info.Air < 3)
+				if (info.Air < Settings.FullAirAmount)
 				{
 					atmosToRelocate--;
 					addAir(info);
 				}
-				if (info.Air < 3)
+				if (info.Air < Settings.FullAirAmount)
 				{
 					atmosToRelocate--;
 					addAir(info);
 				}
-				if (info.Air < 3)
+				if (info.Air < Settings.FullAirAmount)
 				{
 					atmosToRelocate--;
 					addAir(info);
 				}
 				
 				info = ship.GetCell(currentX+1, currentY);
-				if (info.Air < 3)
+				if (info.Air < Settings.FullAirAmount)
 				{
 					atmosToRelocate--;
 					addAir(info);
 				}
 				info = ship.GetCell(currentX-1, currentY);
-				if (info.Air < 3)
+				if (info.Air < Settings.FullAirAmount)
 				{
 					atmosToRelocate--;
 					addAir(info);
 				}
 				info = ship.GetCell(currentX, currentY+1);
-				if (info.Air < 3)
+				if (info.Air < Settings.FullAirAmount)
 				{
 					atmosToRelocate--;
 					addAir(info);
 				}
 				info = ship.GetCell(currentX, currentY-1);
-				if (info.Air < 3)
+				if (info.Air < Settings.FullAirAmount)
 				{
 					atmosToRelocate--;
 					addAir(info);
@@ -122,7 +122,7 @@ public static class PlayerActionHelper
 	
 	public static bool canUseThrust()
 	{
-		return player.Oxygen >= 3 
+		return player.Oxygen >= Settings.ThrustOxygenAmount 
 			&& ActorCanHasMaybe.NumValidJumpTargets(player) > 0;
 	}
 	public static bool CanVentAir()

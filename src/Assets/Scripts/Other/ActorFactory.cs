@@ -43,7 +43,7 @@ public class ActorFactory : MonoBehaviour {
 		actor.CanBeShotThrough = actorData.GetBool (actorType, "can_be_shot_through");
 		actor.IsLandingKillable = actorData.GetBool (actorType, "is_landing_killable");
         actor.MaxHealth = actorData.GetInt (actorType, "health");
-		actor.MaxOxygen = 30;
+		actor.MaxOxygen = Settings.MaxPlayerOxygen;
         actor.TakesSinkingDamage = actorData.GetBool (actorType, "takes_sinking_damage");
         actor.MinAttackRange = actorData.GetInt (actorType, "min_attack_range");
         actor.MaxAttackRange = actorData.GetInt (actorType, "max_attack_range");

@@ -63,7 +63,7 @@ public class Cell : CommandMonoBehaviour {
             return;
         if ( CellInfo.Air <= 0 ) {
             _airSpriteRenderer.sprite = _airSprites [0];
-        } else if ( CellInfo.Air >= 3) {
+        } else if ( CellInfo.Air >= Settings.FullAirAmount) {
             _airSpriteRenderer.sprite = _airSprites [3];
         } else {
             _airSpriteRenderer.sprite = _airSprites [ CellInfo.Air ];

@@ -62,7 +62,7 @@ public static class CellInfoFactory {
 		AssignCellType (result, CellType.count, name);
 
 		bool found = false;
-		for (int i = 0; i < 5 && !found; i++) {
+		for (int i = 0; i < (int)CellType.count && !found; i++) {
 			if (result.category == ((CellType)i).ToString()){
 				result.CellType = (CellType)i;
 				found = true;
@@ -98,7 +98,7 @@ public static class CellInfoFactory {
 		info.animation_speed = infoData.GetBool (name, "animation_speed");
 
 		if (info.AirflowAllowed == -1)
-			info.AirflowAllowed = 15;
+			info.AirflowAllowed = Settings.WideOpenAirflowAllowed;
 
 		if (string.IsNullOrEmpty(info.sprite)) {
 			info.sprite = null;
@@ -108,7 +108,7 @@ public static class CellInfoFactory {
 		}
 
 
-		info.Air = type == CellType.outerSpace ? 0 : 3;
+		info.Air = type == CellType.outerSpace ? 0 : Settings.FullAirAmount;
 		info.Spritesheet = info.sprite == null ? null : "ship-grey";
 	}
 
@@ -172,7 +172,7 @@ public class CellInfo {
 		if (cellType == CellType.outerSpace) {
 			result.Air = 0;
 		} else {
-			result.Air = 3;
+			result.Air = Settings.FullAirAmount;
 		}
 
 		result.Fire = false;

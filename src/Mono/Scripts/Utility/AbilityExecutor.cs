@@ -76,7 +76,7 @@ public static class AbilityExecutor {
 		} else {
 			jumper.JumpToLocation(x, y);
 		}
-		jumper.SetOxygen(jumper.Oxygen - 3);
+		jumper.SetOxygen(jumper.Oxygen - Settings.ThrustOxygenAmount);
 	}
 
 	public static void DoPush(Actor pusher, Dpad dir, out bool pushIsFree) {

@@ -68,7 +68,7 @@ public static class AirMovementHelpers {
 				var cell = WorldHelpers.GetCellInfoAt(actor.X, actor.Y);
 
 				// ignore strong winds
-				if (pushDir != Dpad.Invalid && cell.Air >= -5) {
+				if (pushDir != Dpad.Invalid && cell.Air >= Settings.MinAirForBlowing) {
 					actorMoved = MovementHelpers.TryMoveInDirection(actor, pushDir);
 				}
 			}

@@ -83,7 +83,7 @@ public static class CellInfoExtensionMethods {
 	// and sucks up a lot of air over time (but not immediately)
 	public static void MakeHullBreach(this CellInfo info) {
 		info.VacuumPower = info.VacuumsLeft = 15;
-		info.Air = -100000;
+		info.Air = Settings.BreachAir;
 	}
 
 	// HELPERS THAT SEEM OUT OF PLACE
