@@ -11,6 +11,6 @@ public class GameFeelManager : CommandMonoBehaviour {
     
     private void Awake() {
         instance = this;
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = Settings.TargetFPS;
     }
 }

@@ -13,8 +13,8 @@ public static class CarnageHelpers {
 		int playerX = PCGManager.Instance.PlayerStartX;
 		int playerY = PCGManager.Instance.PlayerStartY;
 
-		int hurtsLeft = 5 + 5 * (GameStatsManager.Instance.CurrentLevel - 1);
-		int firesLeft = 2 + (GameStatsManager.Instance.CurrentLevel - 1);
+		int hurtsLeft = Settings.MinCarnage + Settings.AddedCarnagePerLevel * (GameStatsManager.Instance.CurrentLevel - 1);
+		int firesLeft = Settings.NumForcedFires + (GameStatsManager.Instance.CurrentLevel - 1);
 
 		for(int safety = 0; safety < 100; safety++) {
 			if(hurtsLeft <= 0) {
