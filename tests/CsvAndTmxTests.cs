@@ -30,7 +30,9 @@ public class CsvAndTmxTests : IDisposable
     [Fact]
     public void StoreLooksUpRowsByFirstColumnAndColumnsByTitleAndReadsEmptyCellsAsFalseAndZero()
     {
-        var store = new CsvDataStore(TempCsv("name,Max Health,passable\nfloor,,1\ncrate,2,\n"));
+        var file = TempCsv("name,Max Health,passable\nfloor,,1\ncrate,2,\n");
+        var store = new CsvDataStore(file);
+        using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { } // the store let go of its file
         Assert.Equal("2", store.Get("crate", "max_health"));
         Assert.Equal(2, store.GetInt(1, "max_health"));
         Assert.True(store.GetBool("floor", "passable"));

@@ -24,6 +24,15 @@ public class DataTests
         Assert.True(Play.Player.Abilities.HasAbility(Ability.jump));
     }
 
+    [Fact]
+    public void AnUnknownSpritesheetOrDamageTypeIsWarnedOfAndGivesNothing()
+    {
+        new Host(1);
+        Assert.Null(SpritesheetManager.Instance.GetSprite("floor.png", "no-such-sheet"));
+        Assert.Equal(DamageType.None, Aura.DamageTypeExtensionMethods.ToDamageType("Acid"));
+        Assert.Equal(DamageType.Fire, Aura.DamageTypeExtensionMethods.ToDamageType("Fire"));
+    }
+
     [Theory]
     [InlineData("ship_5_5")]
     [InlineData("bridge")]

@@ -37,6 +37,12 @@ public class JobTests
         Assert.True(Play.Cell(door.iX, door.iY).passable);
         host.Do("right");
         Assert.Equal(door.iX, Play.Player.X);
+
+        Play.Lay(door.iX, door.iY, 1, 0, "@C.#.");
+        Settings.GameplayPushDistance = 3;
+        try { host.Do("right"); }
+        finally { Settings.GameplayPushDistance = 1; }
+        Assert.Equal("crate", ActorManager.Instance.GetActor(door.iX + 2, door.iY).Name); // a longer push stops at the wall
     }
 
     [Fact]
@@ -195,6 +201,13 @@ public class JobTests
         Assert.Equal(TurnPhase.PlayerSelectAction, GameStateManager.Instance.Phase);
         host.Do("cancel");
         Assert.Equal(2, Play.Player.GetInventoryCountFor(Item.Knife));
+        host.Do("item Knife");
+        var unnamed = new UnityEngine.GameObject("Button cancel"); // no payload: the button's name gives it
+        unnamed.AddComponent<UnityEngine.UI.Image>();
+        var button = unnamed.AddComponent<MonoActionButton>();
+        button.Payload = "";
+        button.OnPress();
+        Assert.Equal(TurnPhase.PlayerIdling, GameStateManager.Instance.Phase);
         Assert.Contains("[Inventory] [Knife] [Hourglass]", host.Screen());
 
         host.Do("item Hourglass");

@@ -100,6 +100,10 @@ public class RulesTests
         Assert.True(ActorCanHasMaybe.CanJumpHere(p, px + 4, py, true), "through a wall when allowed");
         Assert.False(ActorCanHasMaybe.CanJumpHere(p, px + 5, py, true), "onto a crate");
         Assert.False(ActorCanHasMaybe.CanJumpHere(p, px + 2, py + 1, false), "not in a straight line");
+        Lay(px, py, -1, 1, "@..");
+        Lay(px, py, 1, -1, "@..");
+        Assert.True(ActorCanHasMaybe.CanJumpHere(p, px - 2, py + 2, false), "up and left");
+        Assert.True(ActorCanHasMaybe.CanJumpHere(p, px + 2, py - 2, false), "down and right");
     }
 }
 

@@ -31,6 +31,8 @@ public class StartTests
             Assert.Equal(CellType.floor, Play.Cell(Play.Player.X, Play.Player.Y).CellType);
             Assert.Contains(ActorManager.Instance.AllActors, a => a.Name == "crate");
             Assert.Equal(CellType.wall, Play.Cell(0, Play.Player.Y).CellType);
+            var exit = Play.Find((c, cx, cy) => c.interactor == "exit");
+            Assert.Equal(CellType.wall, Play.Cell(SpaceshipManager.Instance.Spaceship.Width - 1, exit.iY).CellType); // no column to spare
             var space = Play.Find((c, cx, cy) => c.CellType == CellType.outerSpace);
             Assert.Equal(0, Play.Cell(space.iX, space.iY).Air);
             Assert.True(host.Scene.LevelIntro.activeInHierarchy);
@@ -71,6 +73,11 @@ public class StartTests
         var host = new Host(1);
         host.Do("wait 40");
         Assert.StartsWith("60.00 FPS", host.Scene.Fps.text);
+        Time.timeScale = 0;
+        host.Do("wait 5");
+        Time.timeScale = 1;
+        host.Do("wait 40");
+        Assert.StartsWith("60.00 FPS", host.Scene.Fps.text);
     }
 
     [Fact]
@@ -79,5 +86,12 @@ public class StartTests
         var host = new Host(1);
         // a 256x64 image in a 600x300 area: 256 * (300/600) / 64
         Assert.Equal(2f, host.Scene.TitleImage.rectTransform.localScale.x);
+        var blank = new GameObject("No sprite yet").AddComponent<UnityEngine.UI.Image>();
+        var errors = new StringWriter();
+        var stderr = System.Console.Error;
+        System.Console.SetError(errors);
+        try { blank.gameObject.AddComponent<ScaleImageToWidth>(); }
+        finally { System.Console.SetError(stderr); }
+        Assert.Equal("", errors.ToString()); // an image with no sprite yet is left as it is
     }
 }

@@ -102,8 +102,13 @@ public class Questions : CommandMonoBehaviour
     {
         if (state != GameState.GainAbility)
         {
-            gameObject.SetActive(false);
+            Visible = false;
         }
+    }
+
+    private void OnDestroy()
+    {
+        this.Unsubscribe(MetagameEvents.GameStateTransition);
     }
 
     public void OnButtonClicked(string payload)

@@ -25,7 +25,7 @@ public class ScaleImageToWidth : MonoBehaviour
     private void updateImage()
     {
         Image image = this.GetComponent<Image>();
-        if (image != null)
+        if (image != null && image.sprite != null)
         {
             Rect imageRect = image.sprite.rect;
 

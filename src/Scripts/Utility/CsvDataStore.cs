@@ -30,7 +30,8 @@ public class CsvDataStore
 
     public CsvDataStore(string filename)
     {
-        init(new CsvFileReader(filename));
+        using (CsvFileReader reader = new CsvFileReader(filename))
+            init(reader);
     }
 
     public int NumRows

@@ -52,6 +52,7 @@ public class FPS : MonoBehaviour
 
     void Update()
     {
+        if (Time.deltaTime == 0f) return; // paused: no time passed, no frame rate
         timeleft -= Time.deltaTime;
         accum += Time.timeScale / Time.deltaTime;
         ++frames;

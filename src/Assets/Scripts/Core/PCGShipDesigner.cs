@@ -73,7 +73,7 @@ public class PCGShipDesigner : MonoBehaviour
         _info.Width = UnityEngine.Random.Range(0, _shipWidthVariance +1) + _minShipWidth + _shipAddWidthPerLevel*(level - 1);
         _info.Height = UnityEngine.Random.Range(0, _shipHeightVariance + 1) + _minShipHeight + _shipAddHeightPerLevel * (level - 1);
 
-        int bridgeOffset = _bridgeHeight + _engineRoomWidth + 1;
+        int bridgeOffset = _bridgeWidth + _engineRoomWidth + 2;
         int engineOffset = 0;
         _info.Width += bridgeOffset;
         _info.Height += engineOffset;

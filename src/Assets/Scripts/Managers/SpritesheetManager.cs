@@ -56,7 +56,7 @@ public class SpritesheetManager : CommandMonoBehaviour
         if (!_spritesheetMappings.TryGetValue(environment, out outSS))
             Log.Warning("Cannot find environment {0} (with sprite {1})", environment, name);
 
-        s = _spritesheetMappings[environment].GetSprite(name);
+        s = outSS != null ? outSS.GetSprite(name) : null;
 
         if (s == null)
             Log.Warning("Cannot find sprite {0} in environment {1}", name, environment);

@@ -65,6 +65,7 @@ public class World : CommandMonoBehaviour {
 
 		if (tiles == null) {
 			Log.Error ("Tiles are null!");
+			return;
 		}
 		for (int i = 0; i < tiles.Length; i++) {
 			var tile = tiles[i];

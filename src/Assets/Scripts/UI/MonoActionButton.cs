@@ -61,7 +61,7 @@ public class MonoActionButton : MonoBehaviour
       ButtonPressedEvent(payload);
 
     // Send a metagame event too
-    MetagameEvents.InputButtonWasPressed.Publish(new GameEventArgs<string>(Payload));
+    MetagameEvents.InputButtonWasPressed.Publish(new GameEventArgs<string>(payload));
   }
   
   public void Refresh()

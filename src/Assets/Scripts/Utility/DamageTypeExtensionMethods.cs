@@ -38,7 +38,7 @@ namespace Aura
       Dictionary<string, DamageType> converts = getConverts();
       if (!converts.ContainsKey(src))
         Log.Warning("Cannot understand damage type string {0}", src);
-      return converts[src];
+      return converts.ContainsKey(src) ? converts[src] : DamageType.None;
     }
   }
 }

@@ -105,6 +105,8 @@ public static class AbilityExecutor {
 					world_xx, 
 					world_yy, 
 					MovementType.Walking);
+			} else {
+				break;
 			}
 		}
 

@@ -11,7 +11,7 @@ public static class ActorCanHasMaybe {
 		int dX = targetX - sourceX;
 		int dY = targetY - sourceY;
 
-		bool invalid_jump_direction = dX != dY && dX != 0 && dY != 0;
+		bool invalid_jump_direction = Math.Abs(dX) != Math.Abs(dY) && dX != 0 && dY != 0;
 		if (invalid_jump_direction) {
 			return false;
 		}
