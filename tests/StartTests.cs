@@ -5,6 +5,17 @@ using Xunit;
 [Collection("Engine")]
 public class StartTests
 {
+    /// <summary>What the action writes to standard error, where the game's errors go.</summary>
+    static string Errors(System.Action action)
+    {
+        var errors = new StringWriter();
+        var stderr = System.Console.Error;
+        System.Console.SetError(errors);
+        try { action(); }
+        finally { System.Console.SetError(stderr); }
+        return errors.ToString();
+    }
+
     [Fact]
     public void LaunchShowsTheTitleOnly()
     {
@@ -18,10 +29,7 @@ public class StartTests
     [Fact]
     public void StartBuildsAShipWithThePlayerOnTheBridgeAndWaitsForThePlayer()
     {
-        var errors = new StringWriter();
-        var stderr = System.Console.Error;
-        System.Console.SetError(errors);
-        try
+        var errors = Errors(() =>
         {
             var host = new Host(1);
             host.Do("start");
@@ -37,9 +45,8 @@ public class StartTests
             Assert.Equal(0, Play.Cell(space.iX, space.iY).Air);
             Assert.True(host.Scene.LevelIntro.activeInHierarchy);
             Assert.Contains("Health 3 Oxygen 30", host.Screen());
-        }
-        finally { System.Console.SetError(stderr); }
-        Assert.DoesNotContain("Error", errors.ToString());
+        });
+        Assert.DoesNotContain("Error", errors);
     }
 
     [Fact]
@@ -87,11 +94,6 @@ public class StartTests
         // a 256x64 image in a 600x300 area: 256 * (300/600) / 64
         Assert.Equal(2f, host.Scene.TitleImage.rectTransform.localScale.x);
         var blank = new GameObject("No sprite yet").AddComponent<UnityEngine.UI.Image>();
-        var errors = new StringWriter();
-        var stderr = System.Console.Error;
-        System.Console.SetError(errors);
-        try { blank.gameObject.AddComponent<ScaleImageToWidth>(); }
-        finally { System.Console.SetError(stderr); }
-        Assert.Equal("", errors.ToString()); // an image with no sprite yet is left as it is
+        Assert.Equal("", Errors(() => blank.gameObject.AddComponent<ScaleImageToWidth>())); // an image with no sprite yet is left as it is
     }
 }

@@ -37,8 +37,11 @@ namespace Aura
 
       Dictionary<string, DamageType> converts = getConverts();
       if (!converts.ContainsKey(src))
+      {
         Log.Warning("Cannot understand damage type string {0}", src);
-      return converts.ContainsKey(src) ? converts[src] : DamageType.None;
+        return DamageType.None;
+      }
+      return converts[src];
     }
   }
 }
